@@ -14,7 +14,7 @@ public static class ShakeExtensions
 		ALL,
 	}
 
-	public static IEnumerator LinearShake (this Transform transform, float duration, float magnitude, Axis axis, bool usePause = true)
+	public static IEnumerator LinearShake (this Transform transform, float duration, float magnitude, Axis axis = Axis.XY, bool usePause = true)
 	{
 		float time = 0f;
 
