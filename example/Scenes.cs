@@ -200,12 +200,13 @@ public static class Scenes
 
         var d = terrain.GetComponent<DifficultyController>();
         d.HeightDifficultyModifier = 0.05f;
-        d.Bull1 = Drop("Bull1", -0.1f, 0.3f, 1.5f);
-        d.Bull2 = Drop("Bull2", -0.2f, 0.4f, 2f);
-        d.Bull3 = Drop("Bull3", -0.3f, 0.5f, 2.5f);
-        d.Bear1 = Drop("Bear1", 0.2f, -0.3f, 1.5f);
-        d.Bear2 = Drop("Bear2", 0.3f, -0.4f, 2f);
-        d.Bear3 = Drop("Bear3", 0.4f, -0.5f, 2.5f);
+        d.GradientModifer = 0.2f;
+        d.Bull1 = Drop("Bull1", -0.1f, 1.5f, 1.5f);
+        d.Bull2 = Drop("Bull2", -0.2f, 2f, 2f);
+        d.Bull3 = Drop("Bull3", -0.3f, 2.5f, 2.5f);
+        d.Bear1 = Drop("Bear1", 0.2f, -1.5f, 1.5f);
+        d.Bear2 = Drop("Bear2", 0.3f, -2f, 2f);
+        d.Bear3 = Drop("Bear3", 0.4f, -2.5f, 2.5f);
         d.Bird = Enemy("Bird", GenericPickup.PickupIds.Bird, 15, -1f);
         d.Alien = Enemy("Alien", GenericPickup.PickupIds.Alien, 30, -2f);
         d.BirdminY = -50f;

@@ -562,9 +562,9 @@ public class DifficultyController : MonoBehaviour
             float grad = UnityEngine.Random.Range(0.2f, 0.4f) * (UnityEngine.Random.value < 0.5f ? 1 : -1);
             float offset = UnityEngine.Random.Range(0.2f, 1f);
 
-            // Only the non-event gradient is set, and all influencers start now and overlap, so
-            // the resulting slope is the sum of the random signed values.
-            AddNewInfluencer(duration, 0, 0, grad, 0f);
+            // Only the non-event gradient is set; each influencer starts after its own offset, so
+            // they end at different times and spread over time as hills.
+            AddNewInfluencer(duration, 0, 0, grad, offset);
         }
     }
     #endregion

@@ -141,9 +141,9 @@ public class SegmentController : MonoBehaviour
     {
         float NoiseSample = Random.Range(GradientNoise.x, GradientNoise.y);
 
-        // Moves only 10% of the way from lastNoise to the new sample; as lastNoise stays 0, the
-        // result is always a tenth of the sample.
+        // Moves only 10% of the way from the last result to the new sample.
         NoiseSample = Mathf.Lerp(lastNoise, NoiseSample, 0.1f);
+        lastNoise = NoiseSample;
         return NoiseSample;
     }
 }

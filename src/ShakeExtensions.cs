@@ -20,7 +20,7 @@ public static class ShakeExtensions
 
 		while (time < duration) 
 		{
-			// With usePause, a zero time scale skips the offset and deltaTime is zero, so the
+			// With usePause, a zero time scale skips the offset and waits a frame at a time, so the
 			// shake waits without ending.
 			if (!usePause || Time.timeScale != 0f)
 			{
@@ -36,6 +36,8 @@ public static class ShakeExtensions
 				
 				transform.position -= offset; //bring the transform back since we can't include rotation points :(
 			}
+			else
+				yield return null;
 
 			// Scaled time makes the duration follow slow motion; unscaled time keeps real seconds.
 			time += usePause ? Time.deltaTime : Time.unscaledDeltaTime;
@@ -60,6 +62,8 @@ public static class ShakeExtensions
 
 				transform.position -= offset; //bring the transform back since we can't include rotation points :(
 			}
+			else
+				yield return null;
 
 			time += usePause ? Time.deltaTime : Time.unscaledDeltaTime;
 		}

@@ -1,0 +1,56 @@
+using System;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+public class RulesTests
+{
+    [Fact]
+    public void ShakesWaitOutAPauseNoiseIsSmoothedAndGraphEventsSpreadOverTime()
+    {
+        using (var game = new Session())
+        {
+            game.ToMenu();
+
+            // A pause in the middle of a shake: the game keeps running, and the shake ends after the resume.
+            var target = new GameObject("Shaken").transform;
+            target.position = new Vector3(1, 2, 3);
+            Session.Find<MenuScript>("Menu").StartCoroutine(target.LinearShake(0.3f, 0.5f));
+            game.Run("wait 0.1");
+            Assert.NotEqual(new Vector3(1, 2, 3), target.position);
+            PauseMenuScript._instance.Pause();
+            Task paused = Task.Run(() => game.Run("wait 0.5"));
+            Assert.True(paused.Wait(TimeSpan.FromSeconds(30)), "the game froze during the pause");
+            Assert.Equal(new Vector3(1, 2, 3), target.position);
+            PauseMenuScript._instance.Resume();
+            game.Run("wait 0.5");
+            Assert.Equal(new Vector3(1, 2, 3), target.position);
+
+            // Each noise sample moves a tenth of the way from the last result.
+            SegmentController terrain = SegmentController._instance;
+            terrain.GradientNoise = new Vector2(1f, 1f);
+            float first = terrain.GetGradientNoise();
+            float second = terrain.GetGradientNoise();
+            Assert.Equal(0.1f, first, 4);
+            Assert.Equal(first + (1f - first) * 0.1f, second, 4);
+
+            // A graph event's hills start after their offsets, so some outlast the longest
+            // duration (0.9 s), and they end one after another.
+            game.StartRun();
+            DifficultyController difficulty = DifficultyController._instance;
+            while (difficulty.GetGradientNonEvent() != 0f) game.Run("wait 0.05");
+            difficulty.NextGraphEvent = 0f;
+            game.Run("wait 0.02");
+            Assert.NotEqual(0f, difficulty.GetGradientNonEvent());
+            game.Run("wait 1");
+            Assert.NotEqual(0f, difficulty.GetGradientNonEvent());
+            var values = new System.Collections.Generic.HashSet<float>();
+            while (difficulty.GetGradientNonEvent() != 0f)
+            {
+                values.Add(difficulty.GetGradientNonEvent());
+                game.Run("wait 0.05");
+            }
+            Assert.True(values.Count > 2);
+        }
+    }
+}
