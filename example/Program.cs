@@ -60,7 +60,7 @@ public static class Commands
         Animator animator = player.GetComponent<Animator>();
         Rigidbody2D body = player.GetComponent<Rigidbody2D>();
         bool running = animator.enabled && animator.GetBool("isRunning") && body != null && body.velocity.x > 0.1f;
-        if (running && Time.time >= nextStep)
+        if (running && Time.deltaTime > 0f && Time.time >= nextStep)
         {
             nextStep = Time.time + stepInterval;
             player.SendMessage("FootstepSounds");

@@ -30,7 +30,7 @@ public sealed class Session : IDisposable
     public string ToMenu() { return Run("wait 3"); }
 
     /// <summary>From the menu through Play and the countdown into the run.</summary>
-    public string StartRun() { return Run("click Play", "wait 5"); }
+    public string StartRun() { return Run("click Play", "wait 5.5"); }
 
     public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
