@@ -130,8 +130,9 @@ public static class Scenes
         Make("Ads", null, typeof(GoogleAdsBanner));
 
         var spawner = Make("HeightSpawner", null, typeof(HeightSpawner)).GetComponent<HeightSpawner>();
-        spawner.prefabToSpawn = SpriteObject("Spike", prefabs, 0.5f, 0.5f, typeof(SpikeFeedback));
-        var spike = spawner.prefabToSpawn.GetComponent<SpikeFeedback>();
+        spawner.prefabToSpawn = Make("Spike", prefabs, typeof(TimedDestroy));
+        spawner.prefabToSpawn.GetComponent<TimedDestroy>().DeathTime = 1.5f;
+        var spike = SpriteObject("SpikeSprite", spawner.prefabToSpawn.transform, 0.5f, 0.5f, typeof(SpikeFeedback)).GetComponent<SpikeFeedback>();
         spike.Duration = 1.5f;
         spike.FadeInDuration = 0.3f;
         spike.FadeOutDuration = 0.5f;

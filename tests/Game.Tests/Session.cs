@@ -32,6 +32,26 @@ public sealed class Session : IDisposable
     /// <summary>From the menu through Play and the countdown into the run.</summary>
     public string StartRun() { return Run("click Play", "wait 5.5"); }
 
+    /// <summary>Plays on as a player would: jumps over each pit and up each step that blocks the way.</summary>
+    public string Survive(float seconds)
+    {
+        string printed = "";
+        Player player = Player._instance;
+        for (float end = Time.time + seconds; Time.time < end && !player.gameOver;)
+        {
+            float x = player.transform.position.x;
+            bool pitAhead = SegmentController._instance.Segments.Exists(s => s.PolyColl.isTrigger
+                && s.transform.position.x - x > 0.3f && s.transform.position.x - x < 2f);
+            bool blocked = player.RigidbodyComp.velocity.x < 0.1f;
+            bool jump = (pitAhead || blocked) && player.IsGrounded() && Time.time > lastJump + 0.5f;
+            if (jump) lastJump = Time.time;
+            printed += Run(jump ? "key space" : "", "wait 0.02");
+        }
+        return printed;
+    }
+
+    float lastJump;
+
     public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     public void Dispose() { Console.SetOut(saved); }
