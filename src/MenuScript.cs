@@ -55,6 +55,7 @@ public class MenuScript : MonoBehaviour {
             if (success1)
             {
                 CheckPlayerSignedIn();
+                OtherEmployees._instance.OnSignIn();
             }
             else
             {
@@ -63,6 +64,8 @@ public class MenuScript : MonoBehaviour {
                 Social.localUser.Authenticate((bool success2) =>
                 {
                     CheckPlayerSignedIn();
+                    if (success2)
+                        OtherEmployees._instance.OnSignIn();
                 });
                 CheckPlayerSignedIn();
             }
@@ -84,6 +87,8 @@ public class MenuScript : MonoBehaviour {
         Social.localUser.Authenticate((bool success2) =>
         {
             CheckPlayerSignedIn();
+            if (success2)
+                OtherEmployees._instance.OnSignIn();
         });
         CheckPlayerSignedIn();
     }

@@ -38,6 +38,9 @@ public class OtherEmployees : MonoBehaviour
 
 	public void OnSignIn()
 	{
+		longestEmployees = Social.CreateLeaderboard();
+		longestEmployees.id = "LEADERBOARD_ID_SURVIVED";
+		longestEmployees.LoadScores(OnLoadScoresComplete);
 	}
 
 	private string PrintList()
@@ -81,7 +84,7 @@ public class OtherEmployees : MonoBehaviour
 	private void SpawnEmployee(IScore upcomingEmployee, Vector3 pos)
 	{
 		TextMesh spawnedEmployee = Instantiate(EmployeeNamePrefab, pos, Quaternion.identity) as TextMesh;
-		spawnedEmployee.text = upcomingEmployee.leaderboardID;
+		spawnedEmployee.text = upcomingEmployee.userID;
 
 		// Advancing here means each rival is spawned at most once; without it every later segment
 		// would spawn the same name again.

@@ -132,6 +132,7 @@ public class SegmentController : MonoBehaviour
     public void SetLastSegment(Segment segment)
     {
         rightMostSegment = segment;
+        OtherEmployees._instance.SpawnCheckOnSegment(segment);
         // Pulled one unit toward the camera so the indicator draws in front of the ground.
         DesiredIndicatorPosition = (Vector3)rightMostSegment.GetTopRightWorld() - Vector3.forward;
     }
