@@ -211,7 +211,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (f.IsNotSerialized || f.IsInitOnly && !engine) continue;
+                    if (f.IsInitOnly) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
             }
