@@ -308,7 +308,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, A, D, P, R, S, W, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1 }
+    public enum KeyCode { None, Escape, Space, P, Mouse0 }
 
     public static class Input
     {

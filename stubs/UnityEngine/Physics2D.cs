@@ -70,17 +70,12 @@ namespace UnityEngine
         /// <summary>The other object's collider.</summary>
         public Collider2D collider;
         public Collider2D otherCollider;
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
         public float distance;
-        public Vector2 point;
-        public Vector2 normal;
-        public Transform transform { get { return collider ? collider.transform : null; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider; }
     }
 
@@ -192,7 +187,7 @@ namespace UnityEngine
                 Vector2[] moved = shape.Select(p => p + dir * travelled).ToArray();
                 foreach (Collider2D c in targets)
                     if (Overlap(moved, radius, c.WorldPoints(), c.Radius, out Vector2 normal, out float depth, 0f))
-                        return new RaycastHit2D { collider = c, distance = travelled, normal = normal, point = moved[0] - normal * radius };
+                        return new RaycastHit2D { collider = c, distance = travelled };
             }
             return new RaycastHit2D();
         }

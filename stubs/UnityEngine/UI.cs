@@ -33,7 +33,6 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite;
         public float fillAmount = 1f;
     }
 

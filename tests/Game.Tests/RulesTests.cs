@@ -6,7 +6,7 @@ using Xunit;
 public class RulesTests
 {
     [Fact]
-    public void ShakesWaitOutAPauseNoiseIsSmoothedAndGraphEventsSpreadOverTime()
+    public async Task ShakesWaitOutAPauseNoiseIsSmoothedAndGraphEventsSpreadOverTime()
     {
         using (var game = new Session())
         {
@@ -20,7 +20,7 @@ public class RulesTests
             Assert.NotEqual(new Vector3(1, 2, 3), target.position);
             PauseMenuScript._instance.Pause();
             Task paused = Task.Run(() => game.Run("wait 0.5"));
-            Assert.True(paused.Wait(TimeSpan.FromSeconds(30)), "the game froze during the pause");
+            Assert.True(await Task.WhenAny(paused, Task.Delay(TimeSpan.FromSeconds(30))) == paused, "the game froze during the pause");
             Assert.Equal(new Vector3(1, 2, 3), target.position);
             PauseMenuScript._instance.Resume();
             game.Run("wait 0.5");
