@@ -23,6 +23,7 @@ public static class Commands
 {
     const float stepInterval = 0.35f;
     static float nextStep;
+    static Player stepping;
 
     /// <summary>Runs one command: wait S, key K, click NAME, hover NAME or look.</summary>
     public static void Run(string line)
@@ -57,6 +58,11 @@ public static class Commands
     {
         Player player = Player._instance;
         if (!player || !player.gameObject.activeInHierarchy) return;
+        if (player != stepping)
+        {
+            stepping = player;
+            nextStep = 0f;
+        }
         Animator animator = player.GetComponent<Animator>();
         Rigidbody2D body = player.GetComponent<Rigidbody2D>();
         bool running = animator.enabled && animator.GetBool("isRunning") && body != null && body.velocity.x > 0.1f;
