@@ -71,6 +71,8 @@ public class RunTests
             game.ToMenu();
             game.StartRun();
             AudioSource music = Session.Find<MenuScript>("Menu").preGameBGM;
+            // No footsteps: each would take a pooled source at full volume for the steps.
+            Player._instance.GetComponent<Animator>().enabled = false;
 
             foreach (string resume in new[] { "click Resume", "key p", "key escape" })
             {
