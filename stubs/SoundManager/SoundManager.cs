@@ -41,7 +41,7 @@ public class SoundManager : MonoBehaviour
         source.loop = loop;
         source.volume = volume;
         if (delay > 0f) p.delayed.Add(source);
-        Start(source, delay);
+        Begin(source, delay);
         return source;
     }
 
@@ -49,7 +49,7 @@ public class SoundManager : MonoBehaviour
     {
         source.clip = clip;
         source.loop = true;
-        Start(source, 0f);
+        Begin(source, 0f);
         return source;
     }
 
@@ -66,7 +66,7 @@ public class SoundManager : MonoBehaviour
         foreach (AudioSource source in gameObject.GetComponents<AudioSource>()) source.Stop();
     }
 
-    static void Start(AudioSource source, float delay)
+    static void Begin(AudioSource source, float delay)
     {
         source.PlayDelayed(delay);
         if (delay <= 0f) System.Console.WriteLine("sound " + source.clip.name);
