@@ -53,4 +53,34 @@ public class RulesTests
             Assert.True(values.Count > 2);
         }
     }
+
+    [Fact]
+    public void OnlyAnUncoveredMilestoneEndsTheRunAndGodModeWaivesIt()
+    {
+        using (var game = new Session())
+        {
+            game.ToMenu();
+            MilestoneController._instance.Interval = 48f;
+            game.StartRun();
+            DifficultyController._instance.enabled = false;
+            HUDScript hud = HUDScript._instance;
+
+            // The drain alone takes the money below zero without ending the run.
+            hud.CurrScore = 1;
+            hud.ScoreDecrementAmount = 5;
+            game.Survive(2.5f);
+            Assert.True(hud.CurrScore < 0);
+            Assert.False(Player._instance.gameOver);
+
+            // With GODMODE a milestone that money cannot cover is paid all the same.
+            hud.GODMODE = true;
+            hud.ScoreDecrementAmount = 0;
+            Player._instance.HeightOffset = -100f;
+            int money = hud.CurrScore, quarters = MilestoneController._instance.QuartersPassed;
+            while (MilestoneController._instance.QuartersPassed == quarters) game.Survive(0.1f);
+            game.Survive(2f);
+            Assert.False(Player._instance.gameOver);
+            Assert.True(hud.CurrScore < money - 50);
+        }
+    }
 }
