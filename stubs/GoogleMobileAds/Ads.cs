@@ -48,7 +48,10 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        // No interstitial loads here, so none is ever shown or closed.
+#pragma warning disable CS0067
         public event EventHandler<EventArgs> OnAdClosed;
+#pragma warning restore CS0067
 
         public InterstitialAd(string adUnitId) { }
 
