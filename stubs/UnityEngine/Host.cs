@@ -38,10 +38,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, scene, key and clock reading: a fresh process.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) DestroyNow(go);
-            objects.Clear();
-            pendingDestroys.Clear();
-            coroutines.Clear();
+            ClearScene();
             later.Clear();
             scenes.Clear();
             pendingScene = -1;
@@ -51,17 +48,21 @@ namespace UnityEngine
             Input.Reset();
             GUI.labels.Clear();
             SceneManager.activeIndex = -1;
-            Physics2D.contacts.Clear();
         }
 
-        /// <summary>Loads a scene at once, as the player does at launch.</summary>
-        public static void LoadScene(int buildIndex)
+        static void ClearScene()
         {
             foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             objects.Clear();
             pendingDestroys.Clear();
             coroutines.Clear();
             Physics2D.contacts.Clear();
+        }
+
+        /// <summary>Loads a scene at once, as the player does at launch.</summary>
+        public static void LoadScene(int buildIndex)
+        {
+            ClearScene();
             SceneManager.activeIndex = buildIndex;
             Time.levelLoadTime = Time.time;
             building = true;

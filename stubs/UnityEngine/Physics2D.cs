@@ -98,19 +98,21 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             List<Collider2D> all = AllColliders();
+            // Each collider's body, found once a step rather than once a pair.
+            Dictionary<Collider2D, Rigidbody2D> bodies = all.ToDictionary(c => c, c => c.attachedRigidbody);
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 body.velocity += gravity * body.gravityScale * dt;
                 Vector2 move = body.velocity * dt;
                 int steps = Math.Max(1, (int)Math.Ceiling(move.magnitude / maxMove));
-                Collider2D[] own = all.Where(c => c.attachedRigidbody == body && !c.isTrigger).ToArray();
+                Collider2D[] own = all.Where(c => bodies[c] == body && !c.isTrigger).ToArray();
                 for (int i = 0; i < steps; i++)
                 {
                     body.transform.position += (Vector3)(body.velocity * (dt / steps));
                     foreach (Collider2D mine in own)
                         foreach (Collider2D other in all)
                         {
-                            if (other.isTrigger || other.attachedRigidbody != null) continue;
+                            if (other.isTrigger || bodies[other] != null) continue;
                             if (!Overlap(mine, other, out Vector2 normal, out float depth)) continue;
                             body.transform.position += (Vector3)(normal * depth);
                             float into = Vector2.Dot(body.velocity, normal);
@@ -118,21 +120,21 @@ namespace UnityEngine
                         }
                 }
             }
-            UpdateContacts(all);
+            UpdateContacts(all, bodies);
         }
 
         // Sends the enter messages to both objects of each pair whose contact begins in this step.
-        static void UpdateContacts(List<Collider2D> all)
+        static void UpdateContacts(List<Collider2D> all, Dictionary<Collider2D, Rigidbody2D> bodies)
         {
             var now = new HashSet<long>();
             var begun = new List<KeyValuePair<Collider2D, Collider2D>>();
             foreach (Collider2D a in all)
             {
-                Rigidbody2D body = a.attachedRigidbody;
+                Rigidbody2D body = bodies[a];
                 if (body == null) continue;
                 foreach (Collider2D b in all)
                 {
-                    if (a == b || b.attachedRigidbody == body) continue;
+                    if (a == b || bodies[b] == body) continue;
                     long key = a.id < b.id ? ((long)a.id << 32) | (uint)b.id : ((long)b.id << 32) | (uint)a.id;
                     if (now.Contains(key) || !Overlap(a, b, out Vector2 n, out float d, 0.01f)) continue;
                     now.Add(key);
