@@ -595,6 +595,7 @@ public class GameOverScript : MonoBehaviour {
 	}
 
 	public void SetTimeScale(float value){
+		Time.timeScale = value;
 	}
 
 	void PopPlayer(){

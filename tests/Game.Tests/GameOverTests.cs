@@ -31,7 +31,9 @@ public class GameOverTests
             string fall = FallIntoAPit(game);
             Assert.Contains("achievement YOUR_DIE_ACHIEVEMENT_ID +1", fall);
             Assert.Contains("sound Death", fall);
-            string roll = game.Run("wait 1.2");
+            string roll = game.Run("wait 0.55");
+            Assert.Equal(0f, Time.timeScale);
+            roll += game.Run("wait 0.65");
             Assert.Equal(800f, Session.Find<HUDScript>("HUD").transform.localPosition.y, 1);
             Assert.Null(GameObject.Find("Pause"));
             Assert.Null(GameObject.Find("Restart"));

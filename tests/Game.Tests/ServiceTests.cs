@@ -9,6 +9,11 @@ public class ServiceTests
     static void Die(Session game)
     {
         game.StartRun();
+        Fall(game);
+    }
+
+    static void Fall(Session game)
+    {
         DifficultyController._instance.NextPitTime = 0f;
         while (!Player._instance.gameOver) game.Run("wait 0.1");
         game.Run("wait 2.5", "key mouse0", "wait 1");
@@ -70,8 +75,11 @@ public class ServiceTests
             Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
             Assert.False(Player._instance.gameOver);
             Assert.NotNull(GameObject.Find("Banner"));
-
-            Die(game);
+            float x = Player._instance.transform.position.x;
+            game.StartRun();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(Player._instance.transform.position.x > x + 1f);
+            Fall(game);
             GameObject banner = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == "Banner");
             game.Run("click Quit", "wait 3");
             Assert.True(Host.QuitRequested);
