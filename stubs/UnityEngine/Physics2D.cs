@@ -85,21 +85,15 @@ namespace UnityEngine
         const float maxMove = 0.1f;
         static readonly Vector2 gravity = new Vector2(0, -9.81f);
 
-        static List<Collider2D> AllColliders()
-        {
-            var all = new List<Collider2D>();
-            foreach (GameObject go in Host.objects)
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is Collider2D col && col.Live) all.Add(col);
-            return all;
-        }
+        static List<Collider2D> AllColliders() { return Object.FindObjectsOfType<Collider2D>().Where(c => c.Live).ToList(); }
 
         internal static void Simulate(float dt)
         {
             List<Collider2D> all = AllColliders();
             // Each collider's body, found once a step rather than once a pair.
             Dictionary<Collider2D, Rigidbody2D> bodies = all.ToDictionary(c => c, c => c.attachedRigidbody);
+            // Solid colliders without a body stay put through the step, so their shapes are found once.
+            var ground = all.Where(c => !c.isTrigger && bodies[c] == null).Select(c => new KeyValuePair<Vector2[], float>(c.WorldPoints(), c.Radius)).ToList();
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 body.velocity += gravity * body.gravityScale * dt;
@@ -110,10 +104,9 @@ namespace UnityEngine
                 {
                     body.transform.position += (Vector3)(body.velocity * (dt / steps));
                     foreach (Collider2D mine in own)
-                        foreach (Collider2D other in all)
+                        foreach (var other in ground)
                         {
-                            if (other.isTrigger || bodies[other] != null) continue;
-                            if (!Overlap(mine, other, out Vector2 normal, out float depth)) continue;
+                            if (!Overlap(mine.WorldPoints(), mine.Radius, other.Key, other.Value, out Vector2 normal, out float depth, 0f)) continue;
                             body.transform.position += (Vector3)(normal * depth);
                             float into = Vector2.Dot(body.velocity, normal);
                             if (into < 0) body.velocity -= normal * into;
@@ -126,6 +119,7 @@ namespace UnityEngine
         // Sends the enter messages to both objects of each pair whose contact begins in this step.
         static void UpdateContacts(List<Collider2D> all, Dictionary<Collider2D, Rigidbody2D> bodies)
         {
+            Dictionary<Collider2D, Vector2[]> points = all.ToDictionary(c => c, c => c.WorldPoints());
             var now = new HashSet<long>();
             var begun = new List<KeyValuePair<Collider2D, Collider2D>>();
             foreach (Collider2D a in all)
@@ -136,7 +130,7 @@ namespace UnityEngine
                 {
                     if (a == b || bodies[b] == body) continue;
                     long key = a.id < b.id ? ((long)a.id << 32) | (uint)b.id : ((long)b.id << 32) | (uint)a.id;
-                    if (now.Contains(key) || !Overlap(a, b, out Vector2 n, out float d, 0.01f)) continue;
+                    if (now.Contains(key) || !Overlap(points[a], a.Radius, points[b], b.Radius, out Vector2 n, out float d, 0.01f)) continue;
                     now.Add(key);
                     if (!contacts.Contains(key)) begun.Add(new KeyValuePair<Collider2D, Collider2D>(a, b));
                 }
@@ -182,21 +176,17 @@ namespace UnityEngine
         {
             Vector2 dir = direction.normalized;
             List<Collider2D> targets = AllColliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
+            List<Vector2[]> points = targets.Select(c => c.WorldPoints()).ToList();
             int steps = Math.Max(1, (int)Math.Ceiling(distance / 0.02f));
             for (int i = 0; i <= steps; i++)
             {
                 float travelled = distance * i / steps;
                 Vector2[] moved = shape.Select(p => p + dir * travelled).ToArray();
-                foreach (Collider2D c in targets)
-                    if (Overlap(moved, radius, c.WorldPoints(), c.Radius, out Vector2 normal, out float depth, 0f))
-                        return new RaycastHit2D { collider = c, distance = travelled };
+                for (int t = 0; t < targets.Count; t++)
+                    if (Overlap(moved, radius, points[t], targets[t].Radius, out Vector2 normal, out float depth, 0f))
+                        return new RaycastHit2D { collider = targets[t], distance = travelled };
             }
             return new RaycastHit2D();
-        }
-
-        static bool Overlap(Collider2D a, Collider2D b, out Vector2 normal, out float depth, float skin = 0f)
-        {
-            return Overlap(a.WorldPoints(), a.Radius, b.WorldPoints(), b.Radius, out normal, out depth, skin);
         }
 
         /// <summary>
