@@ -17,10 +17,7 @@ public class GameOverTests
     {
         game.ToMenu();
         game.StartRun();
-        DifficultyController._instance.NextPitTime = 0f;
-        string output = "";
-        while (!Player._instance.gameOver) output += game.Run("wait 0.1");
-        return output;
+        return game.FallIntoAPit();
     }
 
     [Fact]

@@ -14,8 +14,7 @@ public class ServiceTests
 
     static void Fall(Session game)
     {
-        DifficultyController._instance.NextPitTime = 0f;
-        while (!Player._instance.gameOver) game.Run("wait 0.1");
+        game.FallIntoAPit();
         game.Run("wait 2.5", "key mouse0", "wait 1");
     }
 

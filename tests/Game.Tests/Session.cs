@@ -52,6 +52,15 @@ public sealed class Session : IDisposable
 
     float lastJump;
 
+    /// <summary>Opens a pit at once and runs on until the player has fallen into it.</summary>
+    public string FallIntoAPit()
+    {
+        DifficultyController._instance.NextPitTime = 0f;
+        string printed = "";
+        while (!Player._instance.gameOver) printed += Run("wait 0.1");
+        return printed;
+    }
+
     public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     public void Dispose() { Console.SetOut(saved); }
