@@ -75,7 +75,9 @@ public static class Commands
 
     static void Click(string name)
     {
-        Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.enabled);
+        // As with Unity's raycasts, a button whose image is hidden takes no click.
+        Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.enabled
+            && (b.GetComponent<Image>() == null || b.GetComponent<Image>().enabled));
         if (button == null) Console.WriteLine("no button " + name);
         else if (button.interactable) button.onClick.Invoke();
     }

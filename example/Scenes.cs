@@ -317,9 +317,11 @@ public static class Scenes
 
         BuildMenu(canvas);
 
-        var overlay = MakeUI("PauseOverlay", canvas, typeof(Image), typeof(PauseMenuScript)).GetComponent<PauseMenuScript>();
+        // The overlay itself is the resume button; it stays active and takes taps only while its
+        // image shows.
+        var overlay = MakeUI("Resume", canvas, typeof(Image), typeof(Button), typeof(IPointerEnterSound), typeof(PauseMenuScript)).GetComponent<PauseMenuScript>();
         overlay.pauseText = MakeText("PauseText", overlay.transform, "PAUSED");
-        MakeButton("Resume", overlay.transform, overlay.TogglePaused);
+        overlay.GetComponent<Button>().onClick.AddListener(overlay.TogglePaused);
         overlay.Pausebutton = MakeButton("Pause", canvas, overlay.TogglePaused);
         overlay.Pausebutton.transform.localScale = Vector3.zero;
 

@@ -133,14 +133,14 @@ public class Fader : MonoBehaviour
         InterstitialAd ia = GoogleAdsBanner._instance.RequestIntersitial();
         ia.OnAdFailedToLoad += IntersitialFailed;
         ia.OnAdClosed += IntersitialClosed;
-        // Uses scaled Time.time, so while timeScale is 0 the 8 second timeout never expires.
-        float failTime = Time.time + 8f;
+        // Unscaled time, so the 8 second timeout also expires while timeScale is 0.
+        float failTime = Time.unscaledTime + 8f;
 
         while (!ia.IsLoaded())
         {
             // LoadScene does not end this loop; it keeps polling until the scene actually unloads
             // this object.
-            if (Time.time > failTime)
+            if (Time.unscaledTime > failTime)
             {
                 GoogleAdsBanner._instance.CleanUp();
                 SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);

@@ -11,9 +11,8 @@ public class FloatScript : MonoBehaviour
 	// Use this for initialization
 	void Start()
     {
-        // Only y is used: the tween targets a local y, while this start value is read from the
-        // world position.
-        originalPos = (Vector2)gameObject.transform.position;
+        // Only y is used, as the local y that the tween moves.
+        originalPos = (Vector2)gameObject.transform.localPosition;
         LeanTween.moveLocalY(gameObject, originalPos.y + offset, offsetTime).setEase(tweenStyle).setLoopType(LeanTweenType.pingPong).setLoopCount(-1);
 	}
 }

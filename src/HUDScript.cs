@@ -53,7 +53,8 @@ public class HUDScript : MonoBehaviour
 
     public void StartGame()
     {
-        StartCoroutine(ScoreDecrement());
+        // Started by name, so GameOver can stop it by name.
+        StartCoroutine("ScoreDecrement");
         PauseMenuScript._instance.StartGame();
     }
     public IEnumerator ScoreDecrement()
@@ -62,8 +63,7 @@ public class HUDScript : MonoBehaviour
         {
             yield return new WaitForSeconds(ScoreDecrementDelay);
             ModifyScore(-ScoreDecrementAmount);
-            // The flag is checked only after the decrement, so one more drain can be queued after
-            // the run ends.
+            // GameOver also stops this coroutine by name, so no drain follows the end of the run.
             if(gameOver)
             {
                 break;
@@ -123,6 +123,10 @@ public class HUDScript : MonoBehaviour
 
     IEnumerator TweenScoreChange(int scoreChange)
     {
+        // Each change takes the milestone flag as it starts, so another change in flight can't
+        // clear it first.
+        bool milestone = isMilestone;
+        isMilestone = false;
         // Each change gets its own popup clone, so overlapping changes don't overwrite each other.
         // The clone is destroyed after 2 s.
         RectTransform newGainLoss = GameObject.Instantiate(GainLossText.gameObject).GetComponent<RectTransform>();
@@ -179,13 +183,12 @@ public class HUDScript : MonoBehaviour
         yield return StartCoroutine(WaitForRealSeconds(1f));
 		// Zero money ends the run only here, after a milestone change. The timed drain alone never
 		// calls GameOver.
-		if(isMilestone)
+		if(milestone)
         {
             if (CurrScore <= 0 && !GODMODE && !gameOver)
             {
                 GameOver();
             }
-			isMilestone = false;
 		}
         if(CurrScore > HighScore)
         {
@@ -216,7 +219,7 @@ public class HUDScript : MonoBehaviour
             SoundManager.PlaySFXLoop(menu.preGameBGM, SoundManager.Load("BGM_PreStart"));//Ending BGM
             SoundManager.StopSFXObject(Player._instance.audSrcForSteps);
             
-            StopCoroutine(ScoreDecrement());
+            StopCoroutine("ScoreDecrement");
 
             Fader._instance.Flash();
 

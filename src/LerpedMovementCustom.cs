@@ -36,9 +36,8 @@ public class LerpedMovementCustom : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-        // Checks for a Rigidbody on this object, but then reads the one on DesiredTransform, which
-        // must be set when a Rigidbody is present.
-        if (this.GetComponent<Rigidbody>() != null)
+        // The velocity lead follows the Rigidbody of the followed transform, if it has one.
+        if (this.DesiredTransform != null)
         {
             this.activeRigidbody = this.DesiredTransform.GetComponent<Rigidbody>();
         }

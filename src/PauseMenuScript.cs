@@ -26,8 +26,8 @@ public class PauseMenuScript : MonoBehaviour {
         canPause = false;
         pauseText.enabled = false;
 		myImage.enabled = false;
-        // The overlay starts inactive. Pause turns it back on and Resume turns it off.
-        gameObject.SetActive(false);
+        // The overlay stays active, hidden by its disabled image and text, so Update can read the
+        // pause keys during play.
 	}
 	
     public void StartGame()
@@ -80,7 +80,6 @@ public class PauseMenuScript : MonoBehaviour {
         pauseText.enabled = false;
         myImage.enabled = false;
         isPaused = false;
-        gameObject.SetActive(false);
         Pausebutton.gameObject.SetActive(true);
     }
 

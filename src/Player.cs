@@ -64,10 +64,10 @@ public class Player : MonoBehaviour
 	// Use this for initialization
 	void Awake () 
 	{
-		// Only one Player keeps running; a duplicate destroys its own object, but the static
-		// reference is still reassigned below.
+		// Only one Player keeps running; a duplicate destroys its own object and stops here.
 		if (_instance != null && _instance != this) {
 			Destroy (this.gameObject);
+			return;
 		}
 
 		_instance = this;

@@ -81,6 +81,16 @@ public class RulesTests
             game.Survive(2f);
             Assert.False(Player._instance.gameOver);
             Assert.True(hud.CurrScore < money - 50);
+
+            // A milestone that leaves nothing ends the run once it lands, though a drain's change
+            // that started before it checks first.
+            hud.GODMODE = false;
+            hud.CurrScore = 10;
+            hud.ModifyScore(-1);
+            game.Survive(1.2f);
+            hud.MilestoneReached(-hud.CurrScore, 1);
+            game.Survive(2f);
+            Assert.True(Player._instance.gameOver);
         }
     }
 }

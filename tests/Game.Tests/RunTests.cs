@@ -74,9 +74,10 @@ public class RunTests
             // No footsteps: each would take a pooled source at full volume for the steps.
             Player._instance.GetComponent<Animator>().enabled = false;
 
-            foreach (string resume in new[] { "click Resume", "key p", "key escape" })
+            foreach (string[] keys in new[] { new[] { "click Pause", "click Resume" }, new[] { "key p", "key escape" }, new[] { "key escape", "key p" } })
             {
-                game.Run("click Pause");
+                string pause = keys[0], resume = keys[1];
+                game.Run(pause, "wait 0.02");
                 AudioSource steps = Player._instance.audSrcForSteps;
                 Assert.Equal(0f, Time.timeScale);
                 Assert.Equal(0.35f, music.volume);

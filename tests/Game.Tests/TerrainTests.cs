@@ -14,6 +14,9 @@ public class TerrainTests
             game.StartRun();
             Player player = Player._instance;
             Assert.True(player.RigidbodyComp.velocity.x > 5f);
+            Object.Instantiate(player.gameObject);
+            game.Run("wait 0.02");
+            Assert.Same(player, Player._instance);
             while (!player.IsGrounded()) game.Run("wait 0.02");
             float ground = player.transform.position.y;
 
