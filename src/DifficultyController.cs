@@ -350,8 +350,7 @@ public class DifficultyController : MonoBehaviour
                 BBinARow = 0;
             }
         }
-
-        if (difficulty > 2.5f)
+        else if (difficulty > 2.5f)
         {
             NextBBTime = Time.timeSinceLevelLoad + UnityEngine.Random.Range(0.9f, 1.3f);
             if (UnityEngine.Random.value < 0.4f)

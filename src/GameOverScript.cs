@@ -242,8 +242,8 @@ public class GameOverScript : MonoBehaviour {
 
 	/// <summary>
 	/// Uses WaitForRealSeconds and tweens that ignore time scale, so the sequence plays even when
-	/// game time is slowed or stopped. canSkip stays true until the end, so the player can jump to
-	/// SetScores at any time.
+	/// game time is slowed or stopped. canSkip stays true until the roll is over, so the player can
+	/// jump to SetScores at any time before that.
 	/// </summary>
 	IEnumerator TweenScores () {
 
@@ -364,6 +364,10 @@ public class GameOverScript : MonoBehaviour {
 
 		yield return StartCoroutine(WaitForRealSeconds(rollTime));
 
+		// Turning canSkip off once the roll is over stops a late click from calling SetScores
+		// again.
+		canSkip = false;
+
 		//<--Line pop
 		ColorTweenFinalScore();
 		
@@ -385,9 +389,6 @@ public class GameOverScript : MonoBehaviour {
 
 		LeanTween.scale(RestartButton.gameObject, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutBounce).setIgnoreTimeScale(true).setFrom(Vector3.zero);
 		LeanTween.scale(QuitButton.gameObject, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutBounce).setIgnoreTimeScale(true).setFrom(Vector3.zero).setDelay(0.1f);
-		
-		// Turning canSkip off here stops a late click from calling SetScores again.
-		canSkip = false;
 	}
 
 	void PostScoreToPlay() {

@@ -100,6 +100,7 @@ public class GenericPickup : MonoBehaviour {
 			scorePrefab.GetComponent<TextMesh>().text = "<size=15><color=#11DD11>INSURED!</color></size>";
 			LeanTween.moveY(scorePrefab, transform.position.y + 0.3f, 1.1f);
 			LeanTween.alpha(scorePrefab, 0, 1.1f);
+			Destroy(scorePrefab,1.2f);
 		
 			break;
 		}
@@ -155,6 +156,7 @@ public class GenericPickup : MonoBehaviour {
 					scorePrefab.GetComponent<TextMesh>().text = "<size=15><color=#11DD11>COVERED!</color></size>";
 					LeanTween.moveY(scorePrefab, transform.position.y + 1.2f, 1.1f);
 					LeanTween.alpha(scorePrefab, 0, 1.1f);
+					Destroy(scorePrefab,1.2f);
 				}
 				else
 				{

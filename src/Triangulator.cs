@@ -49,6 +49,7 @@ public class Triangulator
             // continue until theres no triangle left in the set of points
             if ((count--) <= 0)
             {
+                indices.Reverse();
                 return indices.ToArray();
             }
 
