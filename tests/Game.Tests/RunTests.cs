@@ -74,9 +74,8 @@ public class RunTests
             // No footsteps: each would take a pooled source at full volume for the steps.
             Player._instance.GetComponent<Animator>().enabled = false;
 
-            foreach (string[] keys in new[] { new[] { "click Pause", "click Resume" }, new[] { "key p", "key escape" }, new[] { "key escape", "key p" } })
+            foreach (var (pause, resume) in new[] { ("click Pause", "click Resume"), ("key p", "key escape"), ("key escape", "key p") })
             {
-                string pause = keys[0], resume = keys[1];
                 game.Run(pause, "wait 0.02");
                 AudioSource steps = Player._instance.audSrcForSteps;
                 Assert.Equal(0f, Time.timeScale);
